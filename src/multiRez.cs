@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class multiRez : MonoBehaviour
+{
+    public camMove camMovement;
+    public dragCrane dragCrane;
+    private void Awake()
+    {
+        float val = (float)Screen.width / (float)Screen.height;
+        val = Mathf.Floor(val*100)/100;
+        Debug.Log(val);
+        if (val == 1.5f)
+        {
+            if (camMovement != null)
+            {
+                camMovement.extreamLeft.x = -18.39f;
+                camMovement.extreamRight.x = 18.39f;
+            }
+            if (dragCrane != null)
+            {
+                dragCrane.xmin = -4.5f;
+                dragCrane.xmax = 4f;
+            }
+        }
+        if (val == 1.33f)
+        {
+            if (camMovement != null)
+            {
+                camMovement.extreamLeft.x = -19f;
+                camMovement.extreamRight.x = 19f;
+            }
+            if (dragCrane != null)
+            {
+                dragCrane.xmin = -3.9f;
+                dragCrane.xmax = 4f;
+            }
+        }
+
+        if (val == 1.77f)
+        {
+            if (dragCrane != null)
+            {
+                dragCrane.xmin = -5.2f;
+                dragCrane.xmax = 4.8f;
+            }
+           
+        }
+    }
+}
