@@ -1,0 +1,78 @@
+using System.Linq;
+using System.Reflection;
+using OnePF;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is static state, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Each test starts a new run: no objects, no saved prefs, the game's statics as at start, and a
+/// main camera.
+/// </summary>
+public abstract class GameTest
+{
+    static readonly (FieldInfo, object)[] statics = typeof(next).Assembly.GetTypes()
+        .Where(t => t.Namespace == null)
+        .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+        .Where(f => !f.IsLiteral && !f.IsInitOnly)
+        .Select(f => (f, f.GetValue(null)))
+        .ToArray();
+
+    protected GameTest()
+    {
+        Host.Reset();
+        PlayerPrefs.DeleteAll();
+        OpenIAB.paid.Clear();
+        OpenIAB.owned.Clear();
+        AndroidJavaObject.installedPackages.Clear();
+        AndroidJavaObject.galleryRefreshed.Clear();
+        foreach (var (field, value) in statics)
+        {
+            field.SetValue(null, value);
+        }
+        Make<Camera>("Main Camera").gameObject.AddComponent<AudioListener>();
+    }
+
+    protected static T Make<T>(string name, GameObject parent = null) where T : Component, new()
+    {
+        GameObject gameObject = new GameObject(name);
+        gameObject.transform.SetParent(parent?.transform);
+        return gameObject.AddComponent<T>();
+    }
+
+    protected static void Run(float seconds)
+    {
+        for (int frame = 0; frame < System.Math.Round(seconds / 0.02f); frame++)
+        {
+            Host.Frame();
+        }
+    }
+
+    protected static void Tap(Vector2 position, TouchPhase phase = TouchPhase.Began)
+    {
+        Input.touches.Add(new Touch { phase = phase, position = position });
+        Host.Frame();
+    }
+
+    /// <summary>
+    /// Billing as the splash scene starts it: "OpenIAB" with InAppBtn and the "AdMob" object.
+    /// </summary>
+    protected static InAppBtn StartBilling()
+    {
+        Make<GoogleMobileAdsDemoScript>("AdMob");
+        InAppBtn billing = Make<InAppBtn>("OpenIAB");
+        Host.Frame();
+        return billing;
+    }
+
+    /// <summary>
+    /// A purchase that the test itself pays for, made through the game's store call.
+    /// </summary>
+    protected static void Buy(string sku)
+    {
+        OpenIAB.paid.Add(sku);
+        (GameObject.Find("OpenIAB") ? GameObject.Find("OpenIAB").GetComponent<InAppBtn>() : StartBilling()).PurchaseCall(sku);
+    }
+}
