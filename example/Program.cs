@@ -39,11 +39,13 @@ static class Program
         Make("Banner", promotion).AddComponent<Image>().gameObject.SetActive(false);
         Make("Interstitial", promotion).AddComponent<Image>().gameObject.SetActive(false);
         promotion.AddComponent<CrossPromotion>().rateUsDB = rateUs;
+        promotion.GetComponent<CrossPromotion>().feedUrl = "feed/crosspromotion.txt";
         promotion.SetActive(true);
         Make("OpenIAB").AddComponent<InAppBtn>();
         Make("AdMob").AddComponent<GoogleMobileAdsDemoScript>();
         RunUntil(() => SceneManager.GetActiveScene().name == "01 menu");
 
+        Console.WriteLine("cross-promotion banner showing: " + CrossPromotion.cp.BannerShowing() + ", interstitial loaded: " + CrossPromotion.cp.InterstitialIsLoaded());
         Console.WriteLine("== menu scene");
         Make("Main Camera").AddComponent<Camera>().gameObject.AddComponent<AudioListener>();
         GameObject door = Make("Door");

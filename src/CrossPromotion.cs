@@ -29,11 +29,53 @@ public class CrossPromotion : MonoBehaviour
 
     //Other
     public GameObject rateUsDB;
+    public string feedUrl;
     private void Awake()
     {
        
         DontDestroyOnLoad(this.gameObject);
         cp = this;
+    }
+    void Start()
+    {
+        StartCoroutine(LoadFeed());
+    }
+    // Feed, one entry a line: key=value settings, "interstitial <package> <image url>" and
+    // "banner <package> <image url>".
+    IEnumerator LoadFeed()
+    {
+        WWW www = new WWW(feedUrl);
+        yield return www;
+        interstitialPackages = new ArrayList();
+        interstitalLinks = new ArrayList();
+        bannerPackages = new ArrayList();
+        bannerLinks = new ArrayList();
+        foreach (string line in www.text.Split('\n'))
+        {
+            string[] entry = line.Trim().Split(' ', '=');
+            if (line.Contains("="))
+            {
+                PlayerPrefs.SetString(entry[0], entry[1]);
+            }
+            else if (entry[0] == "interstitial")
+            {
+                Texture2D texture = new Texture2D(1, 1);
+                WWW image = new WWW(entry[2]);
+                yield return image;
+                image.LoadImageIntoTexture(texture);
+                interstitialPackages.Add(entry[1]);
+                interstitalLinks.Add(Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), new Vector2(0.5f, 0.5f)));
+            }
+            else if (entry[0] == "banner")
+            {
+                bannerPackages.Add(entry[1]);
+                bannerLinks.Add(entry[2]);
+            }
+        }
+        totalInterstitialLinks = interstitalLinks.Count;
+        totalBannerLinks = bannerLinks.Count;
+        RequestInterstitial();
+        RequestBanner();
     }
     void Update()
     {

@@ -2,6 +2,7 @@ using System.Linq;
 using System.Reflection;
 using OnePF;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The engine stand-in is static state, so tests run one at a time.
@@ -54,6 +55,24 @@ public abstract class GameTest
     {
         Input.touches.Add(new Touch { phase = phase, position = position });
         Host.Frame();
+    }
+
+    /// <summary>
+    /// CrossPromotion with its three children (rate-us dialog, banner, interstitial) and the sample
+    /// feed loaded; the packages named are installed on the device.
+    /// </summary>
+    protected static CrossPromotion Promote(params string[] installed)
+    {
+        AndroidJavaObject.installedPackages.UnionWith(installed);
+        CrossPromotion promotion = Make<CrossPromotion>("CrossPromotion");
+        foreach (string child in new[] { "RateUsDB", "Banner", "Interstitial" })
+        {
+            Make<Image>(child, promotion.gameObject).gameObject.SetActive(false);
+        }
+        promotion.rateUsDB = promotion.transform.GetChild(0).gameObject;
+        promotion.feedUrl = "feed/crosspromotion.txt";
+        Run(0.2f);
+        return promotion;
     }
 
     /// <summary>

@@ -111,23 +111,23 @@ public class OpeningTests : GameTest
         Assert.Contains("close", shop.door.GetComponent<Animator>().triggers);
         Assert.Equal(2, SceneManager.GetActiveScene().buildIndex);
         SceneManager.LoadScene(1);
+        Make<Camera>("Main Camera").gameObject.AddComponent<AudioListener>();
     }
 
     [Fact]
     public void GirlsArrivalLoadsTheShopWithAnAdFromTheSecondTripUntilAdsAreRemoved()
     {
-        Make<CrossPromotion>("CrossPromotion");
-        InAppBtn billing = StartBilling();
-        var adMob = GoogleMobileAdsDemoScript.adMob;
+        Promote();
+        StartBilling();
 
         WalkInside();
-        Assert.Empty(adMob.asked);
+        Assert.False(CrossPromotion.cp.InterstitialShowing());
         WalkInside();
-        Assert.Equal(new[] { "RequestInterstitial" }, adMob.asked);
+        Assert.True(CrossPromotion.cp.InterstitialShowing());
+        CrossPromotion.cp.CancelInterstitial();
 
         Buy(InAppBtn.SKU_REMOVE_ADS);
-        adMob.asked.Clear();
         WalkInside();
-        Assert.Empty(adMob.asked);
+        Assert.False(CrossPromotion.cp.InterstitialShowing());
     }
 }
