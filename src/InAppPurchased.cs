@@ -21,7 +21,7 @@ public class InAppPurchased : MonoBehaviour,IPointerDownHandler ,IPointerUpHandl
 	void Update () {
 		if (isMM) {
 			if (gameObject.activeInHierarchy) {
-				if (PlayerPrefs.GetInt ("RemoveAds") < 0) {
+				if (PlayerPrefs.GetInt ("RemoveAds") > 0) {
 					gameObject.SetActive (false);
 
 				}
