@@ -19,7 +19,7 @@ public class EnableRandomMarks : MonoBehaviour
         // One mark per frame until three are counted, then the 30-second clear timer runs.
         if (count < 3 )
         {
-            RandomNum(0);
+            lastRandNum = RandomNum(lastRandNum);
         }
         else
         {
@@ -46,7 +46,7 @@ public class EnableRandomMarks : MonoBehaviour
     }
 
     /// <summary>
-    /// Redraws on a match; Update passes 0, so index 0 never lights.
+    /// Redraws on a match with the last mark drawn, so no mark lights twice in a row.
     /// </summary>
     private int RandomNum(int lastRandNum)
     {

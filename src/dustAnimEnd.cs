@@ -16,11 +16,11 @@ public class dustAnimEnd : MonoBehaviour
 
     void SetActiveFalse()
     {
-        // The count is static, so every clear from the seventh onward reruns this block, not just
-        // the seventh.
+        // The count is static, so it is reset on the seventh clear for the next round.
         if (dustScript.ItemDoneCount >= 7)
         {
             Debug.Log("dustbinDone");
+            dustScript.ItemDoneCount = 0;
             dustScript.isDustDone = true;
             transform.parent.GetComponent<dustScript>().othercollider.GetComponent<Animator>().SetTrigger("go");
             wiper.SetActive(true);

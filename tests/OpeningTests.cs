@@ -12,11 +12,11 @@ public class OpeningTests : GameTest
         SpriteRenderer splash = Make<SpriteRenderer>("Splash");
         splash.gameObject.AddComponent<next>().splashTimer = 1f;
 
-        while (canvas.transform.childCount == 0)
+        while (canvas.transform.childCount == 0 && Time.time < 5f)
         {
             Host.Frame();
         }
-        Assert.True(Time.time > 1f);
+        Assert.InRange(Time.time, 1f, 1.1f);
         GameObject fadein = canvas.transform.GetChild(0).gameObject;
         Assert.Equal("Fadein(Clone)", fadein.name);
         Assert.Equal("", SceneManager.GetActiveScene().name);
