@@ -487,7 +487,7 @@ public class CrossPromotion : MonoBehaviour
 
     public void ShowRateUsDB()
     {
-        if(PlayerPrefs.GetInt("ShowRateUS") == 1 && PlayerPrefs.GetInt("Rated") == 0)
+        if(PlayerPrefs.GetInt("showRateUs") == 1 && PlayerPrefs.GetInt("isRated") == 0)
         { rateUsDB.SetActive(true);
         }
         
