@@ -43,6 +43,13 @@ public abstract class GameTest
         return gameObject.AddComponent<T>();
     }
 
+    protected static GameObject Hidden(string name)
+    {
+        GameObject gameObject = new GameObject(name);
+        gameObject.SetActive(false);
+        return gameObject;
+    }
+
     protected static void Run(float seconds)
     {
         for (int frame = 0; frame < System.Math.Round(seconds / 0.02f); frame++)
@@ -92,6 +99,7 @@ public abstract class GameTest
     protected static void Buy(string sku)
     {
         OpenIAB.paid.Add(sku);
-        (GameObject.Find("OpenIAB") ? GameObject.Find("OpenIAB").GetComponent<InAppBtn>() : StartBilling()).PurchaseCall(sku);
+        GameObject billing = GameObject.Find("OpenIAB");
+        (billing ? billing.GetComponent<InAppBtn>() : StartBilling()).PurchaseCall(sku);
     }
 }

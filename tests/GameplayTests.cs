@@ -7,13 +7,6 @@ using Xunit;
 
 public class GameplayTests : GameTest
 {
-    static GameObject Hidden(string name)
-    {
-        GameObject gameObject = new GameObject(name);
-        gameObject.SetActive(false);
-        return gameObject;
-    }
-
     [Theory]
     [InlineData(false)]
     [InlineData(true)]

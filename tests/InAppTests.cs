@@ -46,10 +46,10 @@ public class InAppTests : GameTest
     [Fact]
     public void PaidPurchasesAddCoinsOrSetFlagsAndUnpaidOnesChangeNothing()
     {
-        StartBilling();
+        InAppBtn billing = StartBilling();
         PlayerPrefs.SetInt("Totalcoins", 40);
-        GameObject.Find("OpenIAB").GetComponent<InAppBtn>().PurchaseCall(InAppBtn.SKU_250_COINS);
-        GameObject.Find("OpenIAB").GetComponent<InAppBtn>().PurchaseCall(InAppBtn.SKU_UNLOCK_ALL);
+        billing.PurchaseCall(InAppBtn.SKU_250_COINS);
+        billing.PurchaseCall(InAppBtn.SKU_UNLOCK_ALL);
         Assert.Equal(40, PlayerPrefs.GetInt("Totalcoins"));
         Assert.Equal(0, PlayerPrefs.GetInt("UnlockAll"));
 

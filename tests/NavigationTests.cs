@@ -46,8 +46,7 @@ public class NavigationTests : GameTest
         sceneEnd exit = Make<sceneEnd>("Next");
         exit.gameObject.AddComponent<Collider2D>();
         exit.nextScene = scene;
-        exit.rateusDB = new GameObject("RateUsDB");
-        exit.rateusDB.SetActive(false);
+        exit.rateusDB = Hidden("RateUsDB");
         Tap(new Vector2(0f, 0f));
         return exit.rateusDB;
     }

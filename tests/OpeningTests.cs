@@ -78,8 +78,7 @@ public class OpeningTests : GameTest
     {
         Animator door = Make<Animator>("Door");
         door.enabled = false;
-        GameObject girl = new GameObject("Girl");
-        girl.SetActive(false);
+        GameObject girl = Hidden("Girl");
         playBtn play = Make<playBtn>("Play");
         play.gameObject.AddComponent<Collider2D>();
         play.door = door.gameObject;
