@@ -84,6 +84,7 @@ public class CrossPromotion : MonoBehaviour
         {
             if (InterstitialShowing())
             {
+                CancelInvoke("CancelInterstitial");
                 Invoke("CancelInterstitial", 0.5f);
 
             }
@@ -460,6 +461,7 @@ public class CrossPromotion : MonoBehaviour
         
         bannerPackages.RemoveAt(index);
         totalBannerLinks = bannerLinks.Count;
+        bannerlinkNumber--;
         if (totalBannerLinks == 0)
         {
             CancelInvoke("ShowBanner");

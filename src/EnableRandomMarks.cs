@@ -46,13 +46,13 @@ public class EnableRandomMarks : MonoBehaviour
     }
 
     /// <summary>
-    /// Redraws on a match with the last mark drawn, so no mark lights twice in a row.
+    /// Redraws on a match with the last mark drawn, so no mark lights twice in a row (a single mark lights each time).
     /// </summary>
     private int RandomNum(int lastRandNum)
     {
 
         randNum = Random.Range(0, hintMarks.Length);
-        if (randNum == lastRandNum)
+        if (randNum == lastRandNum && hintMarks.Length > 1)
         {
             return RandomNum(randNum);
         }

@@ -121,7 +121,8 @@ public class GameplayTests : GameTest
     public void HintMarksLightThreeWithoutRepeatingThenClearAfterThirtySeconds()
     {
         GameObject[] marks = { Hidden("Mark0"), Hidden("Mark1") };
-        Make<EnableRandomMarks>("Hints").hintMarks = marks;
+        EnableRandomMarks hints = Make<EnableRandomMarks>("Hints");
+        hints.hintMarks = marks;
         Host.Frame();
         Assert.Equal(1, EnableRandomMarks.count);
         Run(0.04f);
@@ -134,6 +135,10 @@ public class GameplayTests : GameTest
         }
         Assert.InRange(Time.time, 30f, 31f);
         Assert.Equal(0, EnableRandomMarks.count);
+
+        hints.hintMarks = new[] { marks[0] };
+        Run(0.06f);
+        Assert.Equal(3, EnableRandomMarks.count);
     }
 
     [Fact]
