@@ -24,8 +24,8 @@ public class ClickCamera : MonoBehaviour {
 
 		// Gets the current activity as the Android context the gallery plugin needs; these Java
 		// calls work only on an Android device.
-		AndroidJavaClass Up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		playerActivityContext = Up.GetStatic<AndroidJavaObject>("currentActivity");
+		AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+		playerActivityContext = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 		gallery = new AndroidJavaObject ("com.garvavex.galleryupdate.GalleryUpdate");
 
 		// The counter persists across runs so file names don't repeat. When the key holds 3, the

@@ -502,8 +502,8 @@ public class CrossPromotion : MonoBehaviour
     //Installed Apps Check:
     public static bool IsAppInstalled(string bundleID)
     {
-        AndroidJavaClass up = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
 
         AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>("getPackageManager");
         if (!AppController.PutOffLogs)

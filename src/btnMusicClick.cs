@@ -4,15 +4,15 @@ using UnityEngine.SceneManagement;
 //Music ON/OFF
 public class btnMusicClick : MonoBehaviour {
 	public Sprite On, Off;
-	SpriteRenderer sprendrer;
+	SpriteRenderer spriteRenderer;
 	// Use this for initialization
 	void Awake () {
-		sprendrer = GetComponent<SpriteRenderer> ();
+		spriteRenderer = GetComponent<SpriteRenderer> ();
 		if (AppController.isMusic) {
-			sprendrer.sprite = On;
+			spriteRenderer.sprite = On;
 			GetComponent<AudioSource> ().Play ();
 		} else {
-			sprendrer.sprite = Off;
+			spriteRenderer.sprite = Off;
 			GetComponent<AudioSource> ().Stop ();
 		}
 	}
@@ -26,12 +26,12 @@ public class btnMusicClick : MonoBehaviour {
 		// Each click flips the shared flag. ClickCamera also reads it before playing its sound.
 		if (Utility.isClicked_2D (GetComponent<Collider2D> ())) {
 			if (AppController.isMusic) {
-				sprendrer.sprite = Off;
+				spriteRenderer.sprite = Off;
 				AppController.isMusic = false;
 				GetComponent<AudioSource> ().Stop ();
 			} 
 			else {
-				sprendrer.sprite = On;
+				spriteRenderer.sprite = On;
 				AppController.isMusic = true;
 				GetComponent<AudioSource> ().Play ();
 			}	

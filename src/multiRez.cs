@@ -6,10 +6,10 @@ public class multiRez : MonoBehaviour
     public dragCrane dragCrane;
     private void Awake()
     {
-        float val = (float)Screen.width / (float)Screen.height;
-        val = Mathf.Floor(val*100)/100;
-        Debug.Log(val);
-        if (val == 1.5f)
+        float aspectRatio = (float)Screen.width / (float)Screen.height;
+        aspectRatio = Mathf.Floor(aspectRatio*100)/100;
+        Debug.Log(aspectRatio);
+        if (aspectRatio == 1.5f)
         {
             if (camMovement != null)
             {
@@ -22,7 +22,7 @@ public class multiRez : MonoBehaviour
                 dragCrane.xmax = 4f;
             }
         }
-        if (val == 1.33f)
+        if (aspectRatio == 1.33f)
         {
             if (camMovement != null)
             {
@@ -36,7 +36,7 @@ public class multiRez : MonoBehaviour
             }
         }
 
-        if (val == 1.77f)
+        if (aspectRatio == 1.77f)
         {
             if (dragCrane != null)
             {

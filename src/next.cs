@@ -37,9 +37,9 @@ public class next : MonoBehaviour {
 		object[] parms = new object[1] { name};
 
 
-		GameObject temp = (GameObject)Instantiate (Resources.Load ("Fadein"));
-		temp.transform.SetParent (GameObject.Find ("Canvas").transform);
-		temp.transform.localPosition = Vector3.zero;
+		GameObject fadeIn = (GameObject)Instantiate (Resources.Load ("Fadein"));
+		fadeIn.transform.SetParent (GameObject.Find ("Canvas").transform);
+		fadeIn.transform.localPosition = Vector3.zero;
 		// Started by name, so the scene name travels in an object array. It runs on
 		// splashInstance, which survives the scene change.
 		splashInstance.StartCoroutine ("LoadYourAsyncScene",parms);
