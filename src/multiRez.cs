@@ -6,7 +6,7 @@ public class multiRez : MonoBehaviour
     public dragCrane dragCrane;
     private void Awake()
     {
-        float aspectRatio = (float)Screen.width / (float)Screen.height;
+        float aspectRatio = (float)Screen.width / Screen.height;
         aspectRatio = Mathf.Floor(aspectRatio*100)/100;
         Debug.Log(aspectRatio);
         if (aspectRatio == 1.5f)
